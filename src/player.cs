@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class player : MonoBehaviour
+{
+    public int playerId;
+    public List<GameObject> cardPositions;
+    public GameObject playerButton;
+    public GameObject voteYes;
+    public GameObject voteNo;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    public void Vote()
+    {
+
+    }
+}
