@@ -130,6 +130,7 @@ public class game : MonoBehaviour
     {
         phaseText.GetComponent<Text>().text = "Hlasuj pro pomocnou hlídku";
         UnTargetSecondGuard();
+        votes = 0;
         Debug.Log("GetVote");
         for (int x = 1; x < 6; x++)
         {
@@ -197,6 +198,8 @@ public class game : MonoBehaviour
         else
         {
             Debug.Log("votes NOT OK - Next Guard; YES:" + votes + ", NO" + (players.Count - 1 - votes));
+            NextPlayer();
+            TargetSecondGuard();
         }
 
     }

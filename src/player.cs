@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class player : MonoBehaviour
 {
@@ -20,6 +21,8 @@ public class player : MonoBehaviour
     }
     public void Vote()
     {
-
+        GameObject.Find("game").GetComponent<game>().votes++;
+        voteYes.GetComponent<Button>().interactable = false;
+        voteNo.GetComponent<Button>().interactable = false;
     }
 }
