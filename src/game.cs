@@ -274,9 +274,9 @@ public class game : MonoBehaviour
         cardsDraw.RemoveAt(cardsDraw.Count - 1);
 
         yield return new WaitForSeconds(1f);
-        for (int x = 0; x < inventory.Count - 2; x++)
+        for (int x = 1; x < inventory.Count - 1; x++)
         {
-            if ((inventory[inventory.Count - 1].GetComponent<card>().cardId <= 5) && (inventory[inventory.Count - 1].GetComponent<card>().cardId) == (inventory[inventory.Count - 1].GetComponent<card>().cardId + 10))
+            if ((inventory[inventory.Count - 1].GetComponent<card>().cardId <= 5) && (inventory[x].GetComponent<card>().cardId) == (inventory[inventory.Count - 1].GetComponent<card>().cardId + 10))
             {
                 cardPoint = inventory[inventory.Count - 1];
                 cardPointCouple = inventory[x];

@@ -144,6 +144,22 @@ public class GameTests
     }
 
     [Fact]
+    public void KeptDemonFindsItsPairInTheInventory()
+    {
+        GameObject demon = GameObject.Find("card1"), partner = GameObject.Find("card11");
+        g.deck.Remove(partner);
+        g.inventory.Add(partner);
+        g.deck.Remove(demon);
+        g.deck.Add(demon);
+        Nominate(3, 3);
+        Burn(g.cardsDraw[3]);
+        Burn(g.cardsDraw[2]);
+        Assert.Same(demon, g.cardPoint);
+        Assert.Same(partner, g.cardPointCouple);
+        AssertNomination(2);
+    }
+
+    [Fact]
     public void ExitGameOpensTheMenuAndNewGameAFreshGame()
     {
         Scenes.Click("P3");
