@@ -29,7 +29,6 @@ public class game : MonoBehaviour
     public int votes;
     public int votesTotal;
     private int randomCard;
-    private int numberTemp;
     public List<Sprite> cardSprites;
     public GameObject cardPoint;
     public GameObject cardPointCouple;
