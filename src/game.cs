@@ -160,7 +160,7 @@ public class game : MonoBehaviour
 
             cardsDraw.Clear();
             cardsDraw.Add(null);
-            cardsDraw.Add(deck[(deck.Count - 1)]);
+            cardsDraw.Add(deck[deck.Count - 1]);
             cardMoveTargetNo = 1;
             DrawCard();
 
@@ -171,7 +171,7 @@ public class game : MonoBehaviour
 
 
             cardMoveTargetNo = 2;
-            cardsDraw.Add(deck[(deck.Count - 1)]);
+            cardsDraw.Add(deck[deck.Count - 1]);
             DrawCard();
             Debug.Log("DrawCard: " + cardMove);
             yield return new WaitForSeconds(1f);
@@ -180,7 +180,7 @@ public class game : MonoBehaviour
 
 
             cardMoveTargetNo = 3;
-            cardsDraw.Add(deck[(deck.Count - 1)]);
+            cardsDraw.Add(deck[deck.Count - 1]);
             DrawCard();
             Debug.Log("DrawCard: " + cardMove);
             yield return new WaitForSeconds(1f);
@@ -275,7 +275,7 @@ public class game : MonoBehaviour
         yield return new WaitForSeconds(1f);
         for (int x = 1; x < inventory.Count - 1; x++)
         {
-            if ((inventory[inventory.Count - 1].GetComponent<card>().cardId <= 5) && (inventory[x].GetComponent<card>().cardId) == (inventory[inventory.Count - 1].GetComponent<card>().cardId + 10))
+            if ((inventory[inventory.Count - 1].GetComponent<card>().cardId <= 5) && (inventory[x].GetComponent<card>().cardId == inventory[inventory.Count - 1].GetComponent<card>().cardId + 10))
             {
                 cardPoint = inventory[inventory.Count - 1];
                 cardPointCouple = inventory[x];
